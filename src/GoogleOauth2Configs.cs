@@ -1,0 +1,10 @@
+using Jalvavik.Core.Extensions;
+
+namespace Jalvavik.Api.Auth.Identity.GoogleOAuth2;
+
+public sealed class GoogleOauth2Configs
+{
+    public required string GoogleClientId { get; set; }
+
+    public required string GoogleClientSecret { get; set; }
+}
