@@ -1,0 +1,5 @@
+namespace Jalvavik.Api.Auth.Identity.Abstract;
+
+public abstract class BaseApiPermissions
+{
+}

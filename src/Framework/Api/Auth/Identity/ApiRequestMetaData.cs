@@ -1,0 +1,3 @@
+namespace Jalvavik.Api.Auth.Identity;
+
+public sealed record ApiRequestMetaData(string RequestOrigin);

@@ -1,0 +1,3 @@
+namespace Jalvavik.Api.Core.Cache;
+
+public sealed record ApiMemoryCacheEntry<TValue>(TValue Content);

@@ -1,0 +1,6 @@
+namespace Jalvavik.Api.Core.Enums;
+
+public enum AuthApiCredentialType
+{
+    OAuth2
+}

@@ -1,0 +1,7 @@
+namespace Jalvavik.Api.Core.Errors;
+
+public enum ResponseErrorCode
+{
+    NoError,
+    NotFound
+}

@@ -1,0 +1,7 @@
+namespace Jalvavik.Api.Core.Response;
+
+public interface IApiResponse<out T> : IApiResponseMessage
+{
+    T Response { get; }
+    bool IsApiSuccess { get; }
+}
