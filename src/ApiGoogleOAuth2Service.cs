@@ -65,7 +65,7 @@ internal class ApiGoogleOAuth2Service : IApiGoogleOAuth2Service
                 new KeyValuePair<string, string>("grant_type", "authorization_code"),
                 ]);
 
-                var response = await client.PostAsync("https://oauth2.googleapis.com/token", content);
+                var response = await client.PostAsync(oauth2Configs.GoogleTokenUrl, content);
 
                 var responseContent = await response.Content.ReadAsStringAsync();
 
