@@ -35,7 +35,8 @@ public class ApiAuthController : BaseTokenProtectedController<IAuthContextMetaDa
     [ProducesResponseType(302)]
     public async Task<IActionResult> GoogleCallback(string state, string code)
     {
-        var jsonDocument = JsonDocument.Parse(Uri.UnescapeDataString(state)).RootElement;
+        using var document = JsonDocument.Parse(Uri.UnescapeDataString(state));
+        var jsonDocument = document.RootElement;
 
         var project = jsonDocument.GetProperty("project").GetString();
         var verificationToken = jsonDocument.GetProperty("verificationToken").GetString();
