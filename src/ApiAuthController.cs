@@ -36,10 +36,10 @@ public class ApiAuthController : BaseTokenProtectedController<IAuthContextMetaDa
     public async Task<IActionResult> GoogleCallback(string state, string code)
     {
         using var document = JsonDocument.Parse(Uri.UnescapeDataString(state));
-        var jsonDocument = document.RootElement;
+        var root = document.RootElement;
 
-        var project = jsonDocument.GetProperty("project").GetString();
-        var verificationToken = jsonDocument.GetProperty("verificationToken").GetString();
+        var project = root.GetProperty("project").GetString();
+        var verificationToken = root.GetProperty("verificationToken").GetString();
 
         // handle invalid params
         if (!project.IsValidStr() || !verificationToken.IsValidStr())
